@@ -179,6 +179,9 @@ public class FPS : MonoBehaviour{
 		nextMissionButton				=	GameObject.Find("gameover_button_nextMission").GetComponent<DialogButton>();
 		nextMissionButton.TouchDown_Click_Event+=	nextMissionButton_OnClick;
 		
+		submitScoreButton				=	GameObject.Find("gameover_button_submitScore").GetComponent<DialogButton>();
+		submitScoreButton.TouchDown_Click_Event+=	SubmitScoreButton_OnClick;
+		
 				
 		if((missileLauncherDialog				=	GameObject.Find("MissileLauncherDialog"))!=null){
 			missileLauncherDialog_OkButton				=	missileLauncherDialog.transform.FindChild("missilelauncher_button_ok").gameObject.GetComponent<DialogButton>();
@@ -228,7 +231,7 @@ public class FPS : MonoBehaviour{
 
 		fireButton 				= (Texture2D)Resources.Load("2D/Gameplay/Fire",typeof(Texture2D));
 		zoomButton 				= (Texture2D)Resources.Load("2D/Gameplay/zoom",typeof(Texture2D));
-		timeFont 				= (GUISkin)Resources.Load("GUISkins/TimeFont",typeof(Texture2D));
+		timeFont 				= (GUISkin)Resources.Load("GUISkins/TimeFont",typeof(GUISkin));
 
 
 		healthBars				=	new GameObject[10];
@@ -657,7 +660,9 @@ public class FPS : MonoBehaviour{
 				transform.root.GetComponent<Rigidbody>().isKinematic=false;
 				transform.root.GetComponent<BoxCollider>().gameObject.SetActive(true);
 				transform.root.SendMessage("SetStopMovement",true,SendMessageOptions.DontRequireReceiver);
-				this.gameObject.SetActive(false);
+				for(int t=0;t<transform.childCount;t++){
+					transform.GetChild(t).gameObject.SetActive(false);
+				}
 				HeliObject.SetActive(false);
 				
 			}

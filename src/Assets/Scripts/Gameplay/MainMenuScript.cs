@@ -84,6 +84,21 @@ public class MainMenuScript :  MonoBehaviour {
 		if(GameObject.Find("BackButton")){
 			GameObject.Find("BackButton").GetComponent<DialogButton>().TouchDown_Click_Event += backButton_OnClickListener;
 		}	
+		if(GameObject.Find("RateusButton")){
+			GameObject.Find("RateusButton").GetComponent<DialogButton>().TouchDown_Click_Event += RateusButton_OnClickListener;
+		}
+		if(GameObject.Find("MoreButton")){
+			GameObject.Find("MoreButton").GetComponent<DialogButton>().TouchDown_Click_Event += moreButton_OnClickListener;
+		}
+		if(GameObject.Find("FeedbackButton")){
+			GameObject.Find("FeedbackButton").GetComponent<DialogButton>().TouchDown_Click_Event += feedbackButton_OnClickListener;
+		}
+		if(GameObject.Find("StoreButton")){
+			GameObject.Find("StoreButton").GetComponent<DialogButton>().TouchDown_Click_Event += storeButton_OnClickListener;
+		}
+		signInButton.GetComponent<DialogButton>().TouchDown_Click_Event += SignindButton_OnClickListener;
+		achievementButton.GetComponent<DialogButton>().TouchDown_Click_Event += AchievementButton_OnClickListener;
+		leaderboardButton.GetComponent<DialogButton>().TouchDown_Click_Event += LeaderboardButton_OnClickListener;
 		
 		iTween.ScaleTo(signInButton,iTween.Hash("x",Utils.getMultiObjectValueX(0.6f),"delay",1,"time" , 0.3f , "easetype",iTween.EaseType.easeOutBounce));
 		
