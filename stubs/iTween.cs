@@ -1,6 +1,7 @@
 // Stand-in for the iTween tweening library: each tween is a component that runs over the frames (linear easing).
 using System;
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -34,11 +35,16 @@ public class iTween : MonoBehaviour
 		return path.Length < 2 ? path[0] : Vector3.Lerp(path[i], path[i + 1], f - i);
 	}
 
-	// a new tween replaces a running one of the same kind on the object
+	// a new tween replaces a running one of the same kind on the object, unless it is the same (as when called each frame)
 	static void Launch(GameObject target, string method, Hashtable args)
 	{
 		foreach (iTween old in target.GetComponents<iTween>())
-			if (old.method == method && old.running) { old.done = true; Destroy(old); }
+			if (old.method == method && old.running)
+			{
+				if (old.args.Count == args.Count && args.Keys.Cast<object>().All(k => old.args.Contains(k) && Equals(old.args[k], args[k]))) return;
+				old.done = true;
+				Destroy(old);
+			}
 		iTween tween = target.AddComponent<iTween>();
 		tween.method = method;
 		tween.args = args;

@@ -28,7 +28,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects.ToArray()) DestroyNow(g);
 			destroyQueue.Clear();
 			pendingLevel = null;
-			Time.time = Time.levelStart = 0;
+			Time.frame = Time.levelStart = 0;
 			Application.loadedLevel = -1;
 			Application.loadedLevelName = "";
 			Application.platform = RuntimePlatform.LinuxPlayer;
@@ -40,7 +40,7 @@ namespace UnityEngine
 
 		public static void Run(float seconds)
 		{
-			for (float t = 0; t < seconds - 1e-4f; t += Time.deltaTime) Frame();
+			for (int n = (int)Math.Round(seconds / Time.deltaTime); n > 0; n--) Frame();
 		}
 
 		public static void Frame()
@@ -57,7 +57,7 @@ namespace UnityEngine
 				if (Live(b) && b.started) Call(b, "OnGUI", null);
 			foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
 				if (d.Value <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.Key); }
-			Time.time += Time.deltaTime;
+			Time.frame++;
 			Input.EndFrame();
 		}
 
@@ -75,7 +75,7 @@ namespace UnityEngine
 			if (index < 0 || index >= scenes.Count) { Debug.Log("Level couldn't be loaded: not registered"); return; }
 			foreach (GameObject g in objects.ToArray()) DestroyNow(g);
 			destroyQueue.Clear();
-			Time.levelStart = Time.time;
+			Time.levelStart = Time.frame;
 			Application.loadedLevel = index;
 			Application.loadedLevelName = scenes[index].Key;
 			loading = true;
@@ -221,10 +221,11 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public const float deltaTime = 1 / 30f;
-		internal static float levelStart;
-		public static float time { get; internal set; }
-		public static float timeSinceLevelLoad { get { return time - levelStart; } }
+		// a step of 1/32 s keeps every time exact in a float
+		public const float deltaTime = 1 / 32f;
+		internal static int frame, levelStart;
+		public static float time { get { return frame * deltaTime; } }
+		public static float timeSinceLevelLoad { get { return (frame - levelStart) * deltaTime; } }
 	}
 
 	public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, OSXPlayer, Android, IPhonePlayer }
