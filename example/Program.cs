@@ -113,7 +113,7 @@ public static class Commands {
 
 	// drags (as FPS reads it: 7 pixels a degree, 10 zoomed) until the player's aim ray hits the object
 	static void Aim (string name) {
-		for (int i = 0; i < 60; i++) {
+		for (int i = 0; i < 100; i++) {
 			GameObject g = Target(name);
 			Collider[] cs = g.GetComponentsInChildren<Collider>();
 			if (cs.Length == 0) throw new Exception(name + " has no collider");

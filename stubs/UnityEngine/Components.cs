@@ -9,8 +9,7 @@ namespace UnityEngine
 	public class AnimationEvent
 	{
 		public float time, floatParameter;
-		public int intParameter;
-		public string functionName, stringParameter;
+		public string functionName;
 	}
 
 	public class AnimationClip : Object
@@ -105,7 +104,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material material = new Material();
 		internal override void Cloned() { material = new Material { color = material.color }; }
 	}
@@ -130,10 +128,9 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Rect rect, textureRect;
-		public Texture2D texture;
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect, textureRect = rect, name = texture.name };
+			return new Sprite { rect = rect, textureRect = rect, name = texture.name };
 		}
 	}
 
@@ -160,7 +157,6 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { object v; return prefs.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetString(string key, string value) { prefs[key] = value; }
-		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
 		public static void DeleteAll() { prefs.Clear(); }
 		public static void Save() { }
 	}

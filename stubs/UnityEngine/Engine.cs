@@ -187,13 +187,13 @@ namespace UnityEngine
 			return g;
 		}
 
-		// the fields Unity keeps in a copy: all of an engine component's, the public and [SerializeField] ones of a script
+		// the fields Unity keeps in a copy: all of an engine component's, the public ones of a script
 		static IEnumerable<FieldInfo> Fields(Type type)
 		{
 			bool engine = type.Assembly == typeof(Engine).Assembly && type.Namespace == "UnityEngine";
 			for (Type t = type; t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!typeof(Delegate).IsAssignableFrom(f.FieldType) && (engine || f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+					if (!typeof(Delegate).IsAssignableFrom(f.FieldType) && (engine || f.IsPublic))
 						yield return f;
 		}
 
@@ -228,9 +228,9 @@ namespace UnityEngine
 		public static float timeSinceLevelLoad { get { return (frame - levelStart) * deltaTime; } }
 	}
 
-	public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, OSXPlayer, Android, IPhonePlayer }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum ScreenOrientation { Portrait, LandscapeLeft, LandscapeRight }
+	public enum RuntimePlatform { LinuxPlayer, Android }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+	public enum ScreenOrientation { Portrait, LandscapeLeft }
 
 	public static class Application
 	{
@@ -249,12 +249,11 @@ namespace UnityEngine
 		public static ScreenOrientation orientation;
 	}
 
-	public enum KeyCode { None, Escape, Space, Return, Backspace, Tab, UpArrow, DownArrow, LeftArrow, RightArrow }
+	public enum KeyCode { None, Escape, Space }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -263,7 +262,7 @@ namespace UnityEngine
 	{
 		public static Vector3 mousePosition;
 		static readonly bool[] mouse = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
-		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
 		static List<Touch> touches = new List<Touch>();
 
 		public static void SetMouseButton(int button, bool pressed)
@@ -274,8 +273,8 @@ namespace UnityEngine
 
 		public static void SetKey(KeyCode key, bool pressed)
 		{
-			if (pressed && keys.Add(key)) keysDown.Add(key);
-			if (!pressed && keys.Remove(key)) keysUp.Add(key);
+			if (pressed) keys.Add(key);
+			else if (keys.Remove(key)) keysUp.Add(key);
 		}
 
 		public static void SetTouches(params Touch[] t) { touches = t.ToList(); }
@@ -284,7 +283,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
@@ -293,7 +291,6 @@ namespace UnityEngine
 		{
 			Array.Clear(mouseDown, 0, 3);
 			Array.Clear(mouseUp, 0, 3);
-			keysDown.Clear();
 			keysUp.Clear();
 			touches = touches.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
 				.Select(t => { t.phase = TouchPhase.Stationary; return t; }).ToList();

@@ -124,12 +124,8 @@ namespace UnityEngine
 		public const float Infinity = float.PositiveInfinity, Rad2Deg = (float)(180 / Math.PI), Deg2Rad = (float)(Math.PI / 180);
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
-		public static float Abs(float v) { return Math.Abs(v); }
-		public static float Min(float a, float b) { return Math.Min(a, b); }
-		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float DeltaAngle(float a, float b) { float d = (b - a) % 360; if (d > 180) d -= 360; if (d < -180) d += 360; return d; }
-		public static bool Approximately(float a, float b) { return Math.Abs(a - b) < 1e-5f; }
 	}
 
 	public static class Random

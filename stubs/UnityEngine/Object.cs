@@ -1,14 +1,10 @@
 // Stand-in for Unity's objects: Object, GameObject, Component, Behaviour, MonoBehaviour and Transform in a scene.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
-	public class SerializeField : Attribute { }
-
 	public class Object
 	{
 		string objectName = "";
@@ -49,7 +45,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 
 		public GameObject(string name) : this(name, true) { }
-		public GameObject() : this("New Game Object") { }
 		internal GameObject(string name, bool inScene)
 		{
 			this.name = name;
@@ -102,8 +97,6 @@ namespace UnityEngine
 			foreach (Transform child in g.transform.children) Collect(child.gameObject, includeInactive, found);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
@@ -133,9 +126,7 @@ namespace UnityEngine
 		public Component GetComponent(string type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
+		public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
 
 		// a fresh clone of a component gets its own state where Unity would
@@ -149,7 +140,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour { }
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
@@ -183,7 +174,6 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public Transform FindChild(string name) { return children.FirstOrDefault(c => c.name == name); }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
 		public Quaternion rotation

@@ -131,15 +131,11 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public bool isKinematic, useGravity = true;
+		public bool isKinematic;
 		public Vector3 velocity;
 		public void AddForce(Vector3 force) { velocity += force; }
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 	}
 
-	public class Collision
-	{
-		public Collider collider;
-		public GameObject gameObject { get { return collider ? collider.gameObject : null; } }
-	}
+	public class Collision { }
 }

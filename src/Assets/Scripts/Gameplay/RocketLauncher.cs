@@ -17,11 +17,8 @@ public class RocketLauncher : MonoBehaviour {
 					e.decreaseHealth();
 				}
 			}else if(o.GetComponent<JetF16>()){
+				// the jet, an oil tank or a vehicle
 				o.GetComponent<JetF16>().DoDamage();
-			}else if(o.GetComponent<OilTank>()){
-				o.GetComponent<OilTank>().DoDamage();
-			}else if(o.GetComponent<Vehicle>()){
-				o.GetComponent<Vehicle>().DoDamage();
 			}else if(o.GetComponent<MissileLauncherCarriers>()){
 				o.GetComponent<MissileLauncherCarriers>().Hit(3);
 			}

@@ -1,15 +1,5 @@
 using UnityEngine;
 
-public class Vehicle : MonoBehaviour {
-
-	private int damage;
-
-	// true on the hit that destroys the vehicle
-	public bool DoDamage(){
-		damage++;
-		if(damage == 3){
-			return true;
-		}
-		return false;
-	}
+// the vehicle takes hits as the jet does
+public class Vehicle : JetF16 {
 }
