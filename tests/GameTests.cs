@@ -51,13 +51,11 @@ public class GameTests
 		Assert.True(done(), "not reached in " + seconds + " s");
 	}
 
-	// aims at a live enemy's body (or head) and lets FPS fire until it is dead
-	static Enemy Shoot(string part)
+	// the first enemy to stand at its path's end
+	static Enemy Arrived()
 	{
-		Until(() => Enemies.Any(e => e.isStartFiring && !e.isHit), 20);
-		Enemy enemy = Enemies.First(e => e.isStartFiring && !e.isHit);
-		Do("aim " + enemy.name);
-		return enemy;
+		Until(() => Enemies.Any(e => e.isStartFiring), 20);
+		return Enemies.First(e => e.isStartFiring);
 	}
 
 	[Fact]
@@ -243,8 +241,7 @@ public class GameTests
 	public void ShootingAnEnemyKillsItAndCounts()
 	{
 		Level("Ak47");
-		Until(() => Enemies.Any(e => e.isStartFiring), 20);
-		Enemy enemy = Enemies.First(e => e.isStartFiring);
+		Enemy enemy = Arrived();
 		Do("aim " + enemy.name, "wait 0.1");
 		Assert.Equal(6 - GameConstants.SelectedWeaponKillPower, enemy.GetHealth());
 		Until(() => enemy.isHit, 3);
@@ -259,8 +256,7 @@ public class GameTests
 	public void HeadshotGoesIntoBulletTime()
 	{
 		Level("Ak47");
-		Until(() => Enemies.Any(e => e.isStartFiring), 20);
-		Enemy enemy = Enemies.First(e => e.isStartFiring);
+		Enemy enemy = Arrived();
 		Do("aim Head", "wait 0.2");
 		Vector3 heli = Find("Player").transform.position;
 		Assert.True(enemy.isHeadshotLocked && !enemy.isHit);
@@ -282,8 +278,7 @@ public class GameTests
 		Level("RocketLauncher");
 		Do("aim MissileLauncherCarrier", "wait 0.1");
 		Assert.Equal(7, Find("MissileLauncherCarrier").GetComponent<MissileLauncherCarriers>().health);
-		Until(() => Enemies.Any(e => e.isStartFiring), 20);
-		Enemy enemy = Enemies.First(e => e.isStartFiring);
+		Enemy enemy = Arrived();
 		Do("aim " + enemy.name, "wait 3");
 		Assert.True(enemy.GetHealth() < 6);
 	}
