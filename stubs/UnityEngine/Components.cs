@@ -201,7 +201,7 @@ namespace UnityEngine
 		public AndroidJavaClass(string className) : base(className) { Debug.Log("Java: class " + className); }
 		public T CallStatic<T>(string methodName, params object[] args)
 		{
-			Debug.Log("Java: " + className + "." + methodName + "(" + string.Join(", ", args) + ")");
+			Call(methodName, args);
 			return (T)(object)new AndroidJavaObject(className + "." + methodName + "()");
 		}
 	}

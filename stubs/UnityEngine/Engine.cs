@@ -25,8 +25,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (GameObject g in objects.ToArray()) DestroyNow(g);
-			destroyQueue.Clear();
+			DestroyAll();
 			pendingLevel = null;
 			Time.frame = Time.levelStart = 0;
 			Application.loadedLevel = -1;
@@ -73,8 +72,7 @@ namespace UnityEngine
 			int index = pendingLevel is string ? scenes.FindIndex(s => s.Key == (string)pendingLevel) : (int)pendingLevel;
 			pendingLevel = null;
 			if (index < 0 || index >= scenes.Count) { Debug.Log("Level couldn't be loaded: not registered"); return; }
-			foreach (GameObject g in objects.ToArray()) DestroyNow(g);
-			destroyQueue.Clear();
+			DestroyAll();
 			Time.levelStart = Time.frame;
 			Application.loadedLevel = index;
 			Application.loadedLevelName = scenes[index].Key;
@@ -97,6 +95,12 @@ namespace UnityEngine
 			if (c.awoken) return;
 			c.awoken = true;
 			Call(c, "Awake", null);
+		}
+
+		static void DestroyAll()
+		{
+			foreach (GameObject g in objects.ToArray()) DestroyNow(g);
+			destroyQueue.Clear();
 		}
 
 		static void DestroyNow(Object o)
