@@ -148,6 +148,44 @@ public static class Commands {
 
 	static string F (float v) { return v.ToString("0.##", CultureInfo.InvariantCulture); }
 
+	static string P (Vector3 v) { return F(v.x) + "," + F(v.y) + "," + F(v.z); }
+
+	static IEnumerable<T> All<T> () { return UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>(); }
+
+	// in front of the camera and within the screen, as its field of view and the screen's shape make it
+	static bool InView (Camera c, Vector3 p) {
+		Vector3 d = p - c.transform.position;
+		float z = Vector3.Dot(d, c.transform.forward), h = z * (float)Math.Tan(c.fieldOfView / 2 * Mathf.Deg2Rad);
+		return z > 0 && Math.Abs(Vector3.Dot(d, c.transform.up)) <= h && Math.Abs(Vector3.Dot(d, c.transform.right)) <= h * Screen.width / Screen.height;
+	}
+
+	static string State (Enemy e) {
+		if (e.isHit) return "down";
+		if (e.warningSign && e.warningSign.activeSelf) return "warning";
+		if (e.isFireNow) return "firing";
+		return e.isStartFiring ? "standing" : "walking";
+	}
+
+	// in a level: the cameras, the weapon in hand, its animation and what the crosshair is on; then what stands in view, nearest first
+	static void ShowWorld () {
+		FPS fps = All<FPS>().FirstOrDefault();
+		Camera main = Camera.main;
+		if (!fps || !main) return;
+		List<string> view = All<Camera>().Where(c => c.tag != "HUDCamera").Select(c => c.name + " at " + P(c.transform.position) + " yaw " + F(Yaw(c.transform.forward)) + " pitch " + F(Pitch(c.transform.forward)) + " fov " + F(c.fieldOfView)).ToList();
+		GameObject weapon = All<GamePlay>().SelectMany(g => g.playerWeaponsArray).FirstOrDefault(w => w.activeSelf);
+		if (weapon) view.Add("weapon " + weapon.name);
+		string playing = new[] { "Show", "Single_Shot", "Reload" }.FirstOrDefault(fps.GetComponent<Animation>().IsPlaying);
+		if (playing != null) view.Add("playing " + playing);
+		RaycastHit hit;
+		if (Physics.Raycast(main.transform.position, main.transform.forward, out hit)) view.Add("on " + hit.collider.name);
+		Console.WriteLine("   view: " + string.Join(", ", view));
+		IEnumerable<Component> world = All<Enemy>().Cast<Component>().Concat(All<JetF16>()).Concat(All<MissileLauncherCarriers>())
+			.Concat(All<Missile>().Where(m => m.transform.parent == null)).Concat(All<DetonatorForce>().Where(d => !Scenes.made.Contains(d.gameObject)));
+		Func<Component, float> distance = c => Vector3.Distance(c.transform.position, main.transform.position);
+		Console.WriteLine("   world: " + string.Join(", ", world.Where(c => InView(main, c.transform.position)).OrderBy(distance)
+			.Select(c => c.name + (c is Enemy ? " " + State((Enemy)c) : "") + " " + F(distance(c)))));
+	}
+
 	// the scene, its shown dialogs, screens and panels, the texts on screen, and what OnGUI drew
 	public static void Show () {
 		List<string> shown = new List<string>(), texts = new List<string>();
@@ -166,6 +204,7 @@ public static class Commands {
 		}
 		Console.WriteLine("== " + Application.loadedLevelName + ": " + string.Join(", ", shown));
 		if (texts.Count > 0) Console.WriteLine("   texts: " + string.Join(" ", texts));
+		ShowWorld();
 		if (GUI.drawn.Count > 0)
 			Console.WriteLine("   drawn: " + string.Join(", ", GUI.drawn.Select(d => d.Value.name + " " + F(d.Key.x) + "," + F(d.Key.y) + " " + F(d.Key.width) + "x" + F(d.Key.height))));
 	}

@@ -34,6 +34,7 @@ namespace UnityEngine
 
 		public AnimationState this[string name] { get { AnimationState s; states.TryGetValue(name, out s); return s; } }
 		public bool isPlaying { get { return playing != null; } }
+		public bool IsPlaying(string name) { return playing != null && playing.name == name; }
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
@@ -211,6 +212,7 @@ namespace UnityEngine.UI
 {
 	public class Image : Behaviour
 	{
-		public float fillAmount = 1;
+		float fill = 1;
+		public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
 	}
 }

@@ -30,11 +30,10 @@ namespace UnityEngine
 		public static void Destroy(Object o) { Destroy(o, 0); }
 		public static void Destroy(Object o, float delay) { if (o) Engine.destroyQueue.Add(new KeyValuePair<Object, float>(o, Time.time + delay)); }
 
-		public static Object FindObjectOfType(Type type)
+		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+		public static Object[] FindObjectsOfType(Type type)
 		{
-			foreach (GameObject g in Engine.objects)
-				if (g.activeInHierarchy) { Component c = g.GetComponent(type); if (c) return c; }
-			return null;
+			return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c)).ToArray();
 		}
 	}
 
