@@ -281,6 +281,8 @@ public class GameTests
 		Enemy enemy = Arrived();
 		Do("aim " + enemy.name, "wait 3");
 		Assert.True(enemy.GetHealth() < 6);
+		Do("aim JetF16");
+		Until(() => Shown("Detonator2(Clone)"), 9);
 	}
 
 	[Fact]
