@@ -199,7 +199,6 @@ public static class Scenes {
 		fps.muzzleFlash = Obj("MuzzleFlash", f, 0, 0, .6f);
 		fps.muzzleFlash.AddComponent<ParticleSystem>();
 		fps.nosel = Obj("Nosel", f, 0, 0, .7f).transform;
-		fps.health = 9; // one a health bar: DoDamage hides healthBars[health-1], of nine
 		fps.crosshair = Tex("crosshair");
 		fps.crosshair2 = Tex("crosshair_on_enemy");
 		fps.LoadingBackground = Off(Obj("LoadingBackground", hud, 0, 0, -2));
@@ -248,7 +247,7 @@ public static class Scenes {
 		Text("ScoreKillText", panel, -2.5f, 0, "0");
 		Text("ScoreTimeText", panel, 0, 0, "00:0");
 		Text("ScorePointsText", panel, 2.5f, 0, "0");
-		for (int i = 1; i <= 9; i++) Text("HealthBar" + i, hud, .25f * i - 4.6f, 2.4f, "#");
+		for (int i = 1; i <= 10; i++) Text("HealthBar" + i, hud, .25f * i - 4.6f, 2.4f, "#");
 		Btn("PauseButton", hud, 4.3f, 2.5f);
 		GameObject pd = Obj("GamePauseDialog", hud, 0, 0, -1);
 		Btn("ResumeButton", pd, -1.5f, -1);
@@ -286,11 +285,22 @@ public static class Scenes {
 		bt.texture1 = Spr("button_up");
 		bt.texture2 = Spr("button_down");
 		bt.TouchDown_Click_Event += delegate { Debug.Log("Button clicked"); };
-		GameTimer gt = Obj("GameTimer").AddComponent<GameTimer>();
-		gt.SetTimeDuration(10);
-		gt.StartTime();
+		GameObject gt = Obj("GameTimer");
+		gt.AddComponent<GameTimer>();
+		gt.AddComponent<GameTimerStart>();
 		Hittest h = Obj("Hittest").AddComponent<Hittest>();
 		h.c1 = Obj("c1", null, -3, 2, 0);
 		h.b1 = Obj("b1", null, 3, -2, 0);
+		h.b1.AddComponent<BoxCollider>();
+	}
+}
+
+// the test scene's own script: starts the time bar once GameTimer has loaded its textures in Awake
+public class GameTimerStart : MonoBehaviour {
+
+	void Start () {
+		GameTimer timer = GetComponent<GameTimer>();
+		timer.SetTimeDuration(10);
+		timer.StartTime();
 	}
 }

@@ -145,7 +145,7 @@ public class GameTests
 	public void SignInShowsTheBoards()
 	{
 		Open("MainMenu");
-		Do("click SignInButton");
+		Do("load MainMenu", "click SignInButton");
 		Assert.True(Shown("AchievementButton") && Shown("LeaderboardButton"));
 		Assert.False(Shown("SignInButton"));
 		Do("click AchievementButton", "click LeaderboardButton");
@@ -327,8 +327,8 @@ public class GameTests
 		Until(() => enemy.isStartFiring, 8);
 		Until(() => enemy.warningSign.activeSelf, 1);
 		Until(() => enemy.isFireNow && !enemy.warningSign.activeSelf, 4);
-		Until(() => fps.health < 9, 30);
-		Assert.True(Enumerable.Range(1, 9).Count(i => Shown("HealthBar" + i)) < 9);
+		Until(() => fps.health < 10, 30);
+		Assert.True(Enumerable.Range(1, 10).Count(i => Shown("HealthBar" + i)) < 10);
 		Until(() => Find("Damage").GetComponent<Renderer>().material.color.a > 0.9f, 10);
 
 		Vector3 pivot = Find("Pivot").transform.localPosition;
@@ -339,6 +339,17 @@ public class GameTests
 		Assert.True(fps.health < health);
 		Until(() => Find("Pivot").transform.localPosition != pivot, 0.5f);
 		Until(() => Find("Pivot").transform.localPosition == pivot, 2);
+	}
+
+	[Fact]
+	public void SecondHitAtFullHealthTakesTheTopHealthBar()
+	{
+		FPS fps = Level("Ak47");
+		fps.DoDamage();
+		fps.DoDamage();
+		Assert.Equal(9, fps.health);
+		Assert.False(Shown("HealthBar10"));
+		Assert.True(Shown("HealthBar9"));
 	}
 
 	[Fact]
@@ -371,7 +382,7 @@ public class GameTests
 		Do("wait 0.5");
 		Assert.True(Vector3.Distance(m.transform.position, fps.transform.position) < distance);
 		Until(() => !m, 10);
-		Assert.True(fps.health < 9);
+		Assert.True(fps.health < 10);
 	}
 
 	// the player with one health left, until the enemies end the game
@@ -531,7 +542,13 @@ public class GameTests
 	{
 		Open("_TestScene0.5_");
 		SpriteRenderer sprite = Find("Button").GetComponent<SpriteRenderer>();
+		// pressed beside the button and released on it
+		Input.SetMouseButton(0, true);
+		Engine.Frame();
 		Input.mousePosition = Camera.main.WorldToScreenPoint(sprite.transform.position);
+		Input.SetMouseButton(0, false);
+		Engine.Frame();
+		Assert.False(Printed("Button clicked"));
 		Input.SetMouseButton(0, true);
 		Engine.Frame();
 		Assert.Equal("button_down", sprite.sprite.name);
@@ -555,6 +572,10 @@ public class GameTests
 		Assert.True(Printed("VRButton clicked"));
 		Do("gaze c1 0.1");
 		Assert.Equal(0, circle.fillAmount);
+		// looking at another collider before the delay ends
+		Do("gaze VRButton 0.5", "gaze b1 0.6");
+		Assert.Equal(0, circle.fillAmount);
+		Assert.Single(output.ToString().Split('\n'), l => l.Contains("VRButton clicked"));
 	}
 
 	[Fact]
@@ -605,6 +626,15 @@ public class GameTests
 		timer.Stop();
 		Do("wait 1");
 		Assert.False(timer.Toggle());
+	}
+
+	[Fact]
+	public void PressedButtonKeepsItsFitToAWiderScreen()
+	{
+		Open("WeaponSelectionScene");
+		Screen.width = 1136;
+		Do("load WeaponSelectionScene", "click MK11", "wait 0.5");
+		Assert.Equal(1136 / 960f, Find("MK11").transform.localScale.x, 3);
 	}
 
 	[Fact]

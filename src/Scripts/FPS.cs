@@ -235,7 +235,7 @@ public class FPS : MonoBehaviour{
 
 
 		healthBars				=	new GameObject[10];
-		for(int i=1;i<=9;i++)
+		for(int i=1;i<=10;i++)
 			healthBars[i-1]		=	GameObject.Find("HealthBar"+i);
 		
 		

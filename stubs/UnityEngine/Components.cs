@@ -162,6 +162,11 @@ namespace UnityEngine
 		public static void Save() { }
 	}
 
+	public class UnityException : Exception
+	{
+		public UnityException(string message) : base(message) { }
+	}
+
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
@@ -172,6 +177,7 @@ namespace UnityEngine
 	{
 		public static Object Load(string path, Type type)
 		{
+			if (Engine.constructing) throw new UnityException("Resources.Load is not allowed in a component's constructor: call it in Awake or Start");
 			Texture2D texture = new Texture2D(64, 64) { name = path };
 			if (type == typeof(Texture2D)) return texture;
 			if (type == typeof(Sprite)) return Sprite.Create(texture, new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f));

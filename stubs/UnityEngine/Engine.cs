@@ -15,6 +15,7 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		internal static object pendingLevel;
+		internal static bool constructing;
 
 		public static void AddScene(string name, Action build)
 		{
@@ -31,6 +32,7 @@ namespace UnityEngine
 			Application.loadedLevel = -1;
 			Application.loadedLevelName = "";
 			Application.platform = RuntimePlatform.LinuxPlayer;
+			Screen.width = 960;
 			Input.Clear();
 			PlayerPrefs.DeleteAll();
 			GooglePlayCenterWrapper.SignOut();
@@ -115,6 +117,7 @@ namespace UnityEngine
 				return;
 			}
 			foreach (Transform child in g.transform.children.ToArray()) DestroyNow(child.gameObject);
+			foreach (Component c in g.components.ToArray()) if (c.awoken) Call(c, "OnDestroy", null);
 			g.transform.SetParent(null);
 			g.destroyed = true;
 			foreach (Component c in g.components) c.destroyed = true;
@@ -150,6 +153,14 @@ namespace UnityEngine
 			return methods[key] = m;
 		}
 
+		// a new component; Unity forbids Resources.Load in its constructor
+		internal static Component Create(Type type)
+		{
+			constructing = true;
+			try { return (Component)Activator.CreateInstance(type); }
+			finally { constructing = false; }
+		}
+
 		// Object.Instantiate: clones the object with its children and components at the root
 		internal static Object Clone(Object original, Action<Transform> place)
 		{
@@ -181,7 +192,7 @@ namespace UnityEngine
 			map[source.transform] = t;
 			foreach (Component c in source.components.Skip(1))
 			{
-				Component n = g.Add((Component)Activator.CreateInstance(c.GetType()));
+				Component n = g.Add(Create(c.GetType()));
 				foreach (FieldInfo f in Fields(c.GetType())) f.SetValue(n, f.GetValue(c));
 				n.Cloned();
 				map[c] = n;

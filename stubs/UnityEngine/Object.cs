@@ -58,6 +58,7 @@ namespace UnityEngine
 
 		public void SetActive(bool value)
 		{
+			if (destroyed) throw new MissingReferenceException("the GameObject " + name + " has been destroyed but is still used");
 			active = value;
 			if (value && !Engine.loading && activeInHierarchy) Engine.AwakeTree(this);
 		}
@@ -71,7 +72,7 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component
 		{
-			T c = (T)Add((Component)Activator.CreateInstance(typeof(T)));
+			T c = (T)Add(Engine.Create(typeof(T)));
 			if (!Engine.loading && activeInHierarchy) Engine.Awake(c);
 			return c;
 		}
@@ -109,6 +110,11 @@ namespace UnityEngine
 		public static GameObject Find(string name) { return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
 		public static GameObject FindGameObjectWithTag(string tag) { return Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
+	}
+
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

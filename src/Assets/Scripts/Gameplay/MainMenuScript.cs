@@ -50,6 +50,11 @@ public class MainMenuScript :  MonoBehaviour {
 		FlurryAgent.Instance.onEndSession();
 	}
 	
+	void OnDestroy ()
+	{
+		GooglePlayCenterWrapper.onSignInSucceededEvent -= onSignInSucceededEventListener; //Remove the SignIn Callback with this menu
+	}
+	
 	// Use this for initialization
 	void Awake () {		
 

@@ -67,10 +67,10 @@ public class Button : MonoBehaviour {
                 if (isTouchDown) {
                     isTouchDown = false;
                     iTween.ScaleTo(gameObject, iTween.Hash("x", px, "y", py, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
+                    if (createRect().Contains(pos) && (TouchDown_Click_Event != null)) {
+                        TouchDown_Click_Event ();
+                    }
                 }
-                if (createRect().Contains(pos) && (TouchDown_Click_Event != null)) {
-					TouchDown_Click_Event ();
-				}
 			}
 		}
 	}

@@ -64,12 +64,6 @@ public class DialogButton : MonoBehaviour
 
 	void Awake ()
 	{
-        px = transform.localScale.x;
-		py = transform.localScale.y;
-		pz = transform.localPosition.z;
-
-        oldLocalPosition = transform.localPosition;
-
         if (isVR_Button)
         {
             VRLoadingImage = GameObject.Find("LoadingCircleImage").GetComponent<Image>();
@@ -94,6 +88,12 @@ public class DialogButton : MonoBehaviour
 		} else if(MultiresScale) {
 			makeMultiresolution(true, false);
 		}
+
+        px = transform.localScale.x;
+		py = transform.localScale.y;
+		pz = transform.localPosition.z;
+
+        oldLocalPosition = transform.localPosition;
 
         if (gameObject.GetComponent<SpriteRenderer>())
         {
@@ -308,10 +308,11 @@ public class DialogButton : MonoBehaviour
                     }
                     else
                     {
-                        if (selected == transform && isTouchDown == true)
+                        if (selected == transform)
                         {
                             iTween.MoveTo(gameObject, iTween.Hash("position", oldLocalPosition, "islocal", true, "time", 0.2f, "easetype", iTween.EaseType.easeOutBack));
                             isTouchDown = false;
+                            VRLoadingImage.fillAmount = 0;
                             vrClickDelayTimer.Stop();
                             selected = null;
                         }
