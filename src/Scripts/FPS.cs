@@ -99,13 +99,9 @@ public class FPS : MonoBehaviour{
 	private float sy;
 	
 
-	public FPS()
-	{
-	}
-	
 	public int GetCurrentMissionStats()
 	{
-		return (int)missionList[(object)("l"+GameConstants.LEVEL_NO+"m"+GameConstants.MISSION_NO)];
+		return (int)missionList["l"+GameConstants.LEVEL_NO+"m"+GameConstants.MISSION_NO];
 	}
 
 	private void  Awake ()

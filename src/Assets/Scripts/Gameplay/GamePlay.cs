@@ -7,7 +7,7 @@ public class GamePlay : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		string selectedWeaponName =  GameConstants.SelectedWeaponName.ToString();
+		string selectedWeaponName =  GameConstants.SelectedWeaponName;
 	
         for(int i=0; i<playerWeaponsArray.Length;i++){
 

@@ -27,7 +27,7 @@ public class Button : MonoBehaviour {
 		Utils.makeMultiresObject(transform);
 		px = transform.localScale.x;
 		py = transform.localScale.y;
-		render = gameObject.GetComponent<SpriteRenderer>().GetComponent<Renderer>() as SpriteRenderer;
+		render = gameObject.GetComponent<SpriteRenderer>();
 	}
 
 	public void SetActive(bool s){

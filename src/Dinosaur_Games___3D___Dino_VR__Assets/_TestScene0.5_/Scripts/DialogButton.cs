@@ -97,7 +97,7 @@ public class DialogButton : MonoBehaviour
 
         if (gameObject.GetComponent<SpriteRenderer>())
         {
-            render = gameObject.GetComponent<SpriteRenderer>().GetComponent<Renderer>() as SpriteRenderer;
+            render = gameObject.GetComponent<SpriteRenderer>();
         }
     }
 	
@@ -369,12 +369,8 @@ public class DialogButton : MonoBehaviour
 		float _scaley = transform.localScale.y;
 		
 		float _scaleDedautForSMScale = _scalex * DefaultScreenHeight/DefaultScreenWidth * _screenwidth/_screenheight;
-		float _scaleDedautForLLScale = _scaley  * DefaultScreenWidth/DefaultScreenHeight * _screenwidth/_screenheight;
 		
 		float _scaleDedautForSMScaleAT = _scaley  * DefaultScreenHeight/DefaultScreenWidth * _screenwidth/_screenheight;
-		
-		float _scaleDedautForLLScaleFW = _scaley  * DefaultScreenWidth/DefaultScreenHeight * _screenheight/_screenwidth;
-		float _scaleDedautForSMScaleFW = _scaley  * DefaultScreenHeight/DefaultScreenWidth * _screenheight/_screenwidth;
 		
 		if (MultiresScale)
 		{

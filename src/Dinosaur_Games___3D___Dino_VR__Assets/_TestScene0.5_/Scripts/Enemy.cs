@@ -318,13 +318,12 @@ public class Enemy : MonoBehaviour
             if (enemyWeapon != null && isStartFiring && player)
             {
 
-                Vector3 lookat = new Vector3(enemyWeapon.position.x, -2, 0);
                 Transform playback = player.transform.parent;
                 enemySpine.transform.LookAt(new Vector3(playback.position.x, playback.position.y, playback.position.z));
                 transform.LookAt(new Vector3(player.transform.parent.transform.position.x - 10, transform.position.y, player.transform.parent.transform.position.z));
                 if (fireTimer.Toggle())
                 {
-                    if ((int)GetType () == (int)Area.AreaType.EnemyNormal) {
+                    if (GetType () == Area.AreaType.EnemyNormal) {
 
                         if (isFireNow)
                         {
@@ -370,7 +369,7 @@ public class Enemy : MonoBehaviour
 					}
                 }
 
-                if (isFireNow && (int)GetType () == (int)Area.AreaType.EnemyNormal && Time.time > nextFire)
+                if (isFireNow && GetType () == Area.AreaType.EnemyNormal && Time.time > nextFire)
                 {
                     nextFire = Time.time + this.fireRate;
 
