@@ -522,11 +522,11 @@ public class FPS : MonoBehaviour{
 			{
 				audio_weaponReload.Pause();
 			}
-			GameObject[] gameObjects2 = GameObject.FindGameObjectsWithTag("Area");
-	        for (int i = 0; i < gameObjects2.Length; i++)
+			GameObject[] areas = GameObject.FindGameObjectsWithTag("Area");
+	        for (int i = 0; i < areas.Length; i++)
 	        {
-	            Area g2 = gameObjects2[i].GetComponent<Area>();
-	            g2.Pause();
+	            Area area = areas[i].GetComponent<Area>();
+	            area.Pause();
 	        }
 			
 			transform.parent.parent.GetComponent<AudioSource>().Pause();
@@ -554,11 +554,11 @@ public class FPS : MonoBehaviour{
 			
 			transform.parent.parent.GetComponent<AudioSource>().Play();
 			
-			GameObject[] gameObjects2 = GameObject.FindGameObjectsWithTag("Area");
-	        for (int i = 0; i < gameObjects2.Length; i++)
+			GameObject[] areas = GameObject.FindGameObjectsWithTag("Area");
+	        for (int i = 0; i < areas.Length; i++)
 	        {
-	            Area g2 = gameObjects2[i].GetComponent<Area>();
-	            g2.Resume();
+	            Area area = areas[i].GetComponent<Area>();
+	            area.Resume();
 	        }
 		}
 		
@@ -598,14 +598,14 @@ public class FPS : MonoBehaviour{
 		
 	}
 	
-	public void SetTotalKills(int kil){
+	public void SetTotalKills(int kills){
 			
 		GameConstants.TOTAL_POINTS+=(30*GameConstants.SelectedWeaponPoints);
 		
 		PlayerPrefs.SetInt("totalKills",GameConstants.TOTAL_KILLS);
         PlayerPrefs.SetInt("points",GameConstants.TOTAL_POINTS);
         PlayerPrefs.Save();
-        text_kills.text=string.Empty+kil;
+        text_kills.text=string.Empty+kills;
         text_points.text=string.Empty+ GameConstants.TOTAL_POINTS;
         
 	}
@@ -707,9 +707,9 @@ public class FPS : MonoBehaviour{
 			if(GameConstants.isFireEnabled && !isReloading)
 			{
 			
-				int ti=Input.touchCount;
+				int touchCount=Input.touchCount;
 				isFiring	=	false;
-				for(int i=0;i<ti;i++)
+				for(int i=0;i<touchCount;i++)
 				{
 					Touch t= Input.GetTouch(i);
 					
@@ -724,7 +724,7 @@ public class FPS : MonoBehaviour{
 					}
 				}
 				
-				for(int i=0;i<ti;i++)
+				for(int i=0;i<touchCount;i++)
 				{
 					Touch t= Input.GetTouch(i);
 					if(isInBounds(fireButtonRect,t.position))
@@ -814,8 +814,8 @@ public class FPS : MonoBehaviour{
 							
 							if (GameConstants.SelectedWeaponName==WeaponSelectionScript.WeaponType.RocketLauncher.ToString())
 							{
-								RocketLauncher rocket1	=	GetComponent<RocketLauncher>();
-								rocket1.Fire();
+								RocketLauncher rocketLauncher	=	GetComponent<RocketLauncher>();
+								rocketLauncher.Fire();
 							}
 							else{
 								bullet 		= Instantiate(prefab_bullet,nosel.transform.position,nosel.transform.rotation) as GameObject;
@@ -925,8 +925,8 @@ public class FPS : MonoBehaviour{
 										}
 										else if(hit.collider.tag=="Barrel")
 										{
-											OilTank jet		=	hit.collider.GetComponent<OilTank>();
-											if(jet.DoDamage())
+											OilTank oilTank		=	hit.collider.GetComponent<OilTank>();
+											if(oilTank.DoDamage())
 											{
 												GameObject detonator;
 												detonator	= Instantiate(Detonators[0],hit.point,hit.transform.rotation) as GameObject;
@@ -961,9 +961,9 @@ public class FPS : MonoBehaviour{
 										} 
 										else if(hit.collider.tag=="Vehicle")
 										{
-											Vehicle jet		=	hit.collider.GetComponent<Vehicle>();
+											Vehicle vehicle		=	hit.collider.GetComponent<Vehicle>();
 											
-											if(jet.DoDamage())
+											if(vehicle.DoDamage())
 											{
 												Destroy(bullet);
 												GameObject detonator;

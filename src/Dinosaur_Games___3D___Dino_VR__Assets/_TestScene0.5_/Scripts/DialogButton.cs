@@ -368,16 +368,16 @@ public class DialogButton : MonoBehaviour
 		float _scalex = transform.localScale.x;
 		float _scaley = transform.localScale.y;
 		
-		float _scaleDedautForSMScale = _scalex * DefaultScreenHeight/DefaultScreenWidth * _screenwidth/_screenheight;
+		float _scaleDefaultForSMScale = _scalex * DefaultScreenHeight/DefaultScreenWidth * _screenwidth/_screenheight;
 		
-		float _scaleDedautForSMScaleAT = _scaley  * DefaultScreenHeight/DefaultScreenWidth * _screenwidth/_screenheight;
+		float _scaleDefaultForSMScaleAT = _scaley  * DefaultScreenHeight/DefaultScreenWidth * _screenwidth/_screenheight;
 		
 		if (MultiresScale)
 		{
 			if (!maintainAspectRation){
-				transform.localScale = new Vector3(_scaleDedautForSMScale, transform.localScale.y, transform.localScale.z);
+				transform.localScale = new Vector3(_scaleDefaultForSMScale, transform.localScale.y, transform.localScale.z);
 			}else{
-				transform.localScale = new Vector3(_scaleDedautForSMScale, _scaleDedautForSMScaleAT, transform.localScale.z);
+				transform.localScale = new Vector3(_scaleDefaultForSMScale, _scaleDefaultForSMScaleAT, transform.localScale.z);
 			}
 		}
 		

@@ -55,10 +55,10 @@ public class Enemy : MonoBehaviour
      */	
 	public bool isHitInHead = false;
 	/**
-     * @var int heathPoint
-     * Heath Point of the enemy.
+     * @var int healthPoint
+     * Health Point of the enemy.
      */
-	protected int heathPoint = 6;
+	protected int healthPoint = 6;
    
     protected float nextFire = 0.0f;
 	float pathPercentage = 0;
@@ -163,11 +163,11 @@ public class Enemy : MonoBehaviour
 	}
 
 	/**
-     * \return heath point of enemy.
+     * \return health point of enemy.
      */
 	public int GetHealth()
 	{
-		return heathPoint;
+		return healthPoint;
 	}
 
     public void SetHeadshotLocked(bool st)
@@ -179,15 +179,15 @@ public class Enemy : MonoBehaviour
         }
     }
     /**
-     * Decrease heath point of enemy, this is done when hit by FPS crosshair touch up method.
+     * Decrease health point of enemy, this is done when hit by FPS crosshair touch up method.
      */
     public void decreaseHealth()
     {
         if (!isHit)
         {
-            heathPoint -= GameConstants.SelectedWeaponKillPower;
+            healthPoint -= GameConstants.SelectedWeaponKillPower;
 
-            if (heathPoint < 0)
+            if (healthPoint < 0)
             {
                 transform.GetChild(0).GetComponent<Animation>().Stop();
                 transform.GetComponent<Rigidbody>().isKinematic = false;
@@ -318,8 +318,8 @@ public class Enemy : MonoBehaviour
             if (enemyWeapon != null && isStartFiring && player)
             {
 
-                Transform playback = player.transform.parent;
-                enemySpine.transform.LookAt(new Vector3(playback.position.x, playback.position.y, playback.position.z));
+                Transform playerParent = player.transform.parent;
+                enemySpine.transform.LookAt(new Vector3(playerParent.position.x, playerParent.position.y, playerParent.position.z));
                 transform.LookAt(new Vector3(player.transform.parent.transform.position.x - 10, transform.position.y, player.transform.parent.transform.position.z));
                 if (fireTimer.Toggle())
                 {
