@@ -1,4 +1,4 @@
-// Plays each job through the example's scenes and commands, as a player would, and checks what is seen or saved.
+// Plays each part of the game through the example's scenes and commands, as a player would, and checks what is seen or saved.
 using System;
 using System.IO;
 using System.Linq;
