@@ -64,9 +64,7 @@ public class MainMenuScript :  MonoBehaviour {
 		
 		sound_buttonClick = ((AudioClip)Resources.Load ("Sound/Button Click2" , typeof(AudioClip)));
 		
-		GameObject bgmusic = transform.gameObject;
-		
-		audio_button = bgmusic.AddComponent<AudioSource>();
+		audio_button = gameObject.AddComponent<AudioSource>();
 		audio_button.clip = sound_buttonClick;
 		audio_button.playOnAwake = false;
 		audio_button.Stop ();
@@ -261,9 +259,6 @@ public class MainMenuScript :  MonoBehaviour {
 		}else{
 			sender.GetComponent<DialogButton>().Normal();
 			lockedMissionDialog.SetActive(true);
-			
-			GameObject[] buttonList = GameObject.FindGameObjectsWithTag("Button");
-			int size = buttonList.Length;
 			
 		}
 		
